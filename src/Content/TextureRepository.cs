@@ -1,0 +1,11 @@
+using Content.Repository;
+
+namespace Content
+{
+    /// <summary>
+    /// Repository of Texture entries, looked up by their uint IDs.
+    /// </summary>
+    public class TextureRepository : AbstractRepository<Texture>
+    {
+    }
+}
