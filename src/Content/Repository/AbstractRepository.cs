@@ -32,6 +32,13 @@ namespace Content.Repository
             storage = new RepositoryStorage<T>();
         }
 
+        /// <summary>
+        /// Nothing to refresh here; a repository with a source to poll overrides it.
+        /// </summary>
+        public virtual void Update()
+        {
+        }
+
         public void Add(T item)
         {
             // The first item with an ID wins; later duplicates are ignored.

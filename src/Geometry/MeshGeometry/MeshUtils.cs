@@ -59,8 +59,8 @@ namespace Geometry.MeshGeometry
         }
 
         /// <summary>
-        /// UVs are scaled by the mesh's width and height, not normalised. Example: x in [0,2], y in
-        /// [0,1] gives scale (2,1).
+        /// UVs are scaled by the reciprocal of the mesh's width and height. Example: x in [0,2], y in
+        /// [0,1] gives scale (0.5,1).
         /// </summary>
         public static void RebuildUVs(Mesh mesh)
         {
@@ -77,7 +77,7 @@ namespace Geometry.MeshGeometry
                 minX = Mathf.Min(minX, v.x);
                 minY = Mathf.Min(minY, v.y);
             }
-            var scale = new Vector2(maxX - minX, maxY - minY);
+            var scale = new Vector2(1f / (maxX - minX), 1f / (maxY - minY));
             RebuildUVs(mesh, scale);
         }
         

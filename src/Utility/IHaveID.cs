@@ -1,0 +1,10 @@
+namespace Utility
+{
+    /// <summary>
+    /// Anything kept by its ID.
+    /// </summary>
+    public interface IHaveID<T>
+    {
+        T ID { get; }
+    }
+}
