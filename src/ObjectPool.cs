@@ -42,7 +42,7 @@ public abstract class ObjectPool<T> : IObjectPool<T>, IDisposable
     public T Prev()
     {
         if (Objects.Count == 0) return default(T);
-        current = (current - 1 + Objects.Count) % Objects.Count;
+        current = (current <= 0 ? Objects.Count : current) - 1;
         return Objects[current];
     }
 
