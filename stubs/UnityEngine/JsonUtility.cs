@@ -18,7 +18,8 @@ namespace UnityEngine
         void OnAfterDeserialize();
     }
 
-    /// <summary>Converts objects to and from JSON, serializing the same fields Unity would.</summary>
+    /// <summary>Converts objects to and from JSON, serializing the same fields Unity would; reference loops are
+    /// found by reference, so no object's Equals is called.</summary>
     public static class JsonUtility
     {
         static readonly JsonSerializerSettings Settings = new JsonSerializerSettings
@@ -27,6 +28,7 @@ namespace UnityEngine
             NullValueHandling = NullValueHandling.Ignore,
             ObjectCreationHandling = ObjectCreationHandling.Replace,
             ConstructorHandling = ConstructorHandling.AllowNonPublicDefaultConstructor,
+            EqualityComparer = ReferenceEqualityComparer.Instance,
         };
 
         /// <summary>Returns the JSON of the object's serializable fields.</summary>
@@ -40,7 +42,9 @@ namespace UnityEngine
         public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
 
         /// <summary>Creates an object of the given type from JSON; throws on malformed JSON.</summary>
-        public static object FromJson(string json, Type type) => JsonConvert.DeserializeObject(json, type, Settings);
+        public static object FromJson(string json, Type type) => string.IsNullOrWhiteSpace(json)
+            ? throw new ArgumentException("JSON parse error: The document is empty.")
+            : JsonConvert.DeserializeObject(json, type, Settings);
 
         /// <summary>Reads JSON into the fields of an existing object.</summary>
         public static void FromJsonOverwrite(string json, object objectToOverwrite) =>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -24,13 +25,13 @@ namespace ColoringBook.Tests
     public class MenuTests
     {
         private MenuScene scene;
-        private int pagesAtBuild;
+        private List<Page> pagesAtBuild;
 
         [OneTimeSetUp]
         public void BuildMenuWithServerDown()
         {
             URLManager.ContentServer = "http://127.0.0.1:" + FreePort() + "/";
-            pagesAtBuild = Library.Pages.Storage.Count;
+            pagesAtBuild = Library.Pages.Storage.Values.ToList();
             scene = MenuScene.Build();
             TestSetup.Settle();
         }
@@ -72,10 +73,10 @@ namespace ColoringBook.Tests
         public void GridHasDailyTileFirstOneTilePerPageAndGetMoreLast()
         {
             var tiles = Tiles();
-            Assert.That(tiles.Length, Is.EqualTo(pagesAtBuild + 2));
+            Assert.That(tiles.Length, Is.EqualTo(pagesAtBuild.Count + 2));
             Assert.That(tiles[0].GetComponent<UIPageItem>().DailyImageMark.activeSelf, Is.True);
-            var covers = tiles.Skip(1).Take(pagesAtBuild).Select(t => t.GetComponent<UIPageItem>().PageCover.sprite.texture.name);
-            Assert.That(covers, Is.EquivalentTo(Library.Pages.Storage.Values.Take(pagesAtBuild).Select(p => p.PreviewResource.ResourceName)));
+            var covers = tiles.Skip(1).Take(pagesAtBuild.Count).Select(t => t.GetComponent<UIPageItem>().PageCover.sprite.texture.name);
+            Assert.That(covers, Is.EquivalentTo(pagesAtBuild.Select(p => p.PreviewResource.ResourceName)));
             Assert.That(scene.GridContainer.GetComponent<GridLayoutGroup>().cellSize == Vector2.one * (600f / (3 * 1.2f)), Is.True);
 
             Assert.That(tiles.Last().GetComponent<UIPageItem>(), Is.Null);
