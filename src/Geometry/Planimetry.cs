@@ -58,12 +58,11 @@ namespace Geometry
             float angleToA = a != Vector2.zero ? Vector2.Angle(Vector2.up, a) : 0f;
             float angleToB = b != Vector2.zero ? Vector2.Angle(Vector2.up, b) : 0f;
 
-            // Both endpoints are on the same side of the ray, so it is crossed only in the
-            // degenerate case where it touches endpoint a.
+            // Both endpoints are on the same side of the ray, so it is not crossed; an endpoint on
+            // the ray counts on one side, since Sign gives 1 for zero.
             if (Mathf.Approximately(asignX, bsignX))
             {
-                return Mathf.Approximately(angleToA, 0) && !Mathf.Approximately(angleToA, angleToB)
-                       && Mathf.Approximately(a.x, origin.x);
+                return false;
             }
             // With the endpoints on opposite sides, the edge passes above the origin when their
             // angles from up add to at most 180 degrees.
