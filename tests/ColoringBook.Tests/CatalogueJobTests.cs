@@ -176,6 +176,18 @@ namespace ColoringBook.Tests
         }
 
         [Test]
+        public void AFailedDownloadLetsTheNextRequestForTheSameUrlDownloadAgain()
+        {
+            var url = new Uri(Path.Combine(server, "cat4_tex.jpg")).AbsoluteUri;
+            Assert.That(Settled(c => Request("pic", "cat4_late", c)), Is.Null);
+            Assert.That(Settled(c => MonoTextureLoader.Load(url, c)), Is.Null);
+            WriteBundle("cat4_late", 8);
+            WriteImage(10, 7);
+            Assert.That(Settled(c => Request("pic", "cat4_late", c)).width, Is.EqualTo(8));
+            Assert.That(Settled(c => MonoTextureLoader.Load(url, c)).width, Is.EqualTo(10));
+        }
+
+        [Test]
         public void PreviewsComeFromTheirTexturesAndOnlyTodaysAliasIsDaily()
         {
             Assert.That(Settled(Library.Books.Get(0).LoadPreviewAsync).name, Is.EqualTo("book_cover"));

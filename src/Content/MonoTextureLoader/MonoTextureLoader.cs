@@ -81,11 +81,13 @@ namespace Content.MonoTextureLoader
                     textureLoadQueue.Add(URL, assetBundleLoaderTask);
 
                     yield return www;
+                    // The download is over whether it failed or not, so a later request for the
+                    // URL fetches it again.
+                    textureLoadQueue.Remove(URL);
 
                     if (www.error != null)
                     {
-                        // A failed download throws; the URL stays in the queue, so later requests
-                        // for it hang and their callbacks never run.
+                        // A failed download throws, and the callbacks waiting on it never run.
                         throw new Exception("WWW download:" + www.error);
                     }
 
@@ -93,7 +95,6 @@ namespace Content.MonoTextureLoader
                     // from the cache.
                     loadedTextures.Add(URL, www.texture);
                     assetBundleLoaderTask.OnLoadComplete();
-                    textureLoadQueue.Remove(URL);
                 }
             }
         }

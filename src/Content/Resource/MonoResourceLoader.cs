@@ -75,8 +75,8 @@ namespace Content.Resource
             }
             else
             {
-                // The callback runs only if the download succeeds; on a download error, callbacks
-                // for that bundle never fire.
+                // The callback runs only if the download succeeds; on a download error, the
+                // callbacks waiting on that download never fire, and a later request tries again.
                 yield return LoadBundle<T>(resource, delegate
                 {
                     OnResourceLoaded(resource, callback);
@@ -121,6 +121,9 @@ namespace Content.Resource
                 {
                     bundleLoadQueue.Add(resource.Remote, bundleLoadTask);
                     yield return www;
+                    // The download is over whether it failed or not, so a later request starts a
+                    // new one instead of joining this task.
+                    bundleLoadQueue.Remove(resource.Remote);
                     if (www.error == null)
                     {
                         AssetBundleReference assetBundleReference = new AssetBundleReference(resource, 0)
@@ -131,7 +134,6 @@ namespace Content.Resource
                         // it by its remote key.
                         loadedBundles.Add(resource.Remote, assetBundleReference);
                         bundleLoadTask.OnLoadComplete();
-                        bundleLoadQueue.Remove(resource.Remote);
                     }
                 } // memory is freed from the web stream (www.Dispose() gets called implicitly)
             }
