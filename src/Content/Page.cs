@@ -63,7 +63,7 @@ namespace Content
         public ResourceLocation PreviewResource
         {
             // Yields null when the texture ID is not in the library.
-            get { return Library.Textures.Get(textureID).Location; }
+            get { return Library.Textures.Get(textureID)?.Location; }
         }
 
         public uint TextureID
@@ -97,8 +97,10 @@ namespace Content
             }
             else
             {
+                // A texture ID that is not in the library loads nothing, and the callback does not
+                // run.
                 var texture = Library.Textures.Get(textureID);
-                texture.LoadTextureAsync(callback);
+                texture?.LoadTextureAsync(callback);
             }
         }
 
@@ -113,11 +115,11 @@ namespace Content
         }
 
         /// <summary>
-        /// Pages are equal by ID only; the cast throws for objects that are not pages.
+        /// Pages are equal by ID only; an object that is not a page is never equal.
         /// </summary>
         public override bool Equals(object obj)
         {
-            if (obj == null)
+            if (!(obj is Page))
                 return false;
             var be = (Page)obj;
             return this.id == be.ID;

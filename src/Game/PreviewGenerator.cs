@@ -23,7 +23,7 @@ namespace Game
 
         private void OnDestroy()
         {
-            Active = null;
+            if (Active == this) Active = null;
         }
 
         public void SetCameraBounds(Bounds bounds)

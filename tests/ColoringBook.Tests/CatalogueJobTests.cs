@@ -192,6 +192,9 @@ namespace ColoringBook.Tests
         {
             Assert.That(Settled(Library.Books.Get(0).LoadPreviewAsync).name, Is.EqualTo("book_cover"));
             Assert.That(Settled(new Page(402, "cat", "content", "cat4_stock", 1).LoadPreviewAsync).name, Is.EqualTo("house_preview"));
+            var untextured = new Page(405, "cat", "content", "cat4_untextured", 499);
+            Assert.That(untextured.PreviewResource, Is.Null);
+            Assert.That(Settled(untextured.LoadPreviewAsync), Is.Null);
             Assert.That(new Page(404, "d", "cat4_other", DateTime.Now.ToString("yyyyMMdd")).IsTodayDailyPicture, Is.True);
             Assert.That(new Page(404, "d", "cat4_other", DateTime.Now.AddDays(-1).ToString("yyyyMMdd")).IsTodayDailyPicture, Is.False);
         }

@@ -118,7 +118,11 @@ namespace ColoringBook.Tests
             Assert.That(daily.NoPictureText.gameObject.activeSelf, Is.False);
             Assert.That(daily.PageCover.sprite.texture.name, Is.EqualTo("daily_preview"));
             Assert.That(daily.PageCover.sprite.texture.width, Is.EqualTo(128));
+            IOTDChecker.Instance.LoadIOTD();
+            TestSetup.Settle();
+            var events = AppMetrica.Instance.Events.Count;
             daily.Button.onClick.Invoke();
+            Assert.That(AppMetrica.Instance.Events.Count, Is.EqualTo(events + 1));
             Assert.That(Library.Pages.Get((uint) GameManager.Instance.SelectedPageId).IsTodayDailyPicture, Is.True);
         }
 

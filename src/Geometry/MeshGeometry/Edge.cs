@@ -24,9 +24,7 @@ namespace Geometry.MeshGeometry
 
 		public override bool Equals(object obj)
 		{
-			if (obj == null) return false;
-			// Casting a non-Edge object throws InvalidCastException here instead of returning
-			// false.
+			if (!(obj is Edge)) return false;
 			var edge = (Edge) obj;
 			if ((object) edge == null) return false;
 			return (a == edge.a && b == edge.b) || (a == edge.b && b == edge.a);

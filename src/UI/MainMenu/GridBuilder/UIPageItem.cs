@@ -33,6 +33,9 @@ namespace UI.MainMenu.GridBuilder
                 newPage.LoadPreviewAsync(UpdatePreview);
                 id = newPage.ID;
 
+                // Init runs again at each daily image state change; the handler is added once, so one
+                // click shows the page once.
+                Button.onClick.RemoveListener(ShowPage);
                 Button.onClick.AddListener(ShowPage);
                 
                 NoPictureText.gameObject.SetActive(false);
