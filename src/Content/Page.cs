@@ -121,8 +121,8 @@ namespace Content
         {
             if (!(obj is Page))
                 return false;
-            var be = (Page)obj;
-            return this.id == be.ID;
+            var page = (Page)obj;
+            return this.id == page.ID;
         }
 
         public override int GetHashCode()

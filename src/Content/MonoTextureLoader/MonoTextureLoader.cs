@@ -73,12 +73,12 @@ namespace Content.MonoTextureLoader
             }
             else
             {
-                var assetBundleLoaderTask = new TextureLoaderTask(URL, callback);
+                var textureLoaderTask = new TextureLoaderTask(URL, callback);
                 using (WWW www = new WWW(URL))
                 {
                     // Registered before the yield, so requests made during the download can find
                     // it.
-                    textureLoadQueue.Add(URL, assetBundleLoaderTask);
+                    textureLoadQueue.Add(URL, textureLoaderTask);
 
                     yield return www;
                     // The download is over whether it failed or not, so a later request for the
@@ -94,7 +94,7 @@ namespace Content.MonoTextureLoader
                     // Cached before the callbacks run, because OnResourceLoaded reads the texture
                     // from the cache.
                     loadedTextures.Add(URL, www.texture);
-                    assetBundleLoaderTask.OnLoadComplete();
+                    textureLoaderTask.OnLoadComplete();
                 }
             }
         }

@@ -39,10 +39,10 @@ namespace Content.Resource
             DebugLog.LogFormat("UNLOAD BUNDLES");
             // The keys are copied first because UnloadBundle removes entries, and removing while
             // enumerating the dictionary would throw.
-            List<string> list = new List<string>(loadedBundles.Keys);
-            foreach (string current in list)
+            List<string> keys = new List<string>(loadedBundles.Keys);
+            foreach (string key in keys)
             {
-                AssetBundleReference assetBundleReference = loadedBundles[current];
+                AssetBundleReference assetBundleReference = loadedBundles[key];
                 UnloadBundle(assetBundleReference.Resource, unloadBundleAssets);
             }
         }

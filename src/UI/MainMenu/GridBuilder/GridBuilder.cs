@@ -20,7 +20,7 @@ namespace UI.MainMenu.GridBuilder
         public GameObject ItemGetMorePrefab;
         public Transform Container;
 
-        private List<UIPageItem> itemLits; 
+        private List<UIPageItem> itemList; 
 
         private bool todayPictureBuilt;
         private UIPageItem dailyImageItem;
