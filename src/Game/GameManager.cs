@@ -10,10 +10,7 @@ namespace Game
         /// <summary>
         /// Starts with an empty handler so the invoke in GoToGameScene never sees a null delegate.
         /// </summary>
-        private SceneLoadEvent onBeforeSceneLoad = delegate
-        {
-            return;
-        };
+        private SceneLoadEvent onBeforeSceneLoad = delegate { };
 
         public string GameSceneName = "coloring_scene";
 

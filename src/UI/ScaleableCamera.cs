@@ -33,7 +33,7 @@ namespace UI
         {
             queuedBounds = bounds;
             // padding is a fraction, so 0.02 gives a factor of 1.02.
-            queuedPadding = (1 + padding);
+            queuedPadding = 1 + padding;
             ApplyBounds();
         }
 
@@ -45,8 +45,8 @@ namespace UI
             
             // Orthographic size is half the view height. Bounds 10×4 in an 800×400 view give
             // max(10/2, 4) = 5, then ×1.02 /2 = 2.55.
-            scaleableCamera.orthographicSize = UnityEngine.Mathf.Max(
-                (queuedPadding * UnityEngine.Mathf.Max( 
+            scaleableCamera.orthographicSize = Mathf.Max(
+                (queuedPadding * Mathf.Max( 
                     (queuedBounds.size.x / cameraAspectRatio), queuedBounds.size.y)/2f), 
                 0.01f);
         }

@@ -17,9 +17,7 @@ namespace UI
             // rectangle.
             boundingRectTransform.GetWorldCorners(arrayOfCorners);
 
-            var resultRect = new Rect(arrayOfCorners[0].x, arrayOfCorners[0].y, arrayOfCorners[2].x - arrayOfCorners[0].x, arrayOfCorners[2].y - arrayOfCorners[0].y);
-
-            return resultRect;
+            return new Rect(arrayOfCorners[0].x, arrayOfCorners[0].y, arrayOfCorners[2].x - arrayOfCorners[0].x, arrayOfCorners[2].y - arrayOfCorners[0].y);
         }
 
         private void Awake()

@@ -83,8 +83,7 @@ namespace Content.Repository
         {
             try
             {
-                RepositoryStorage<T> dict = JsonUtility.FromJson<RepositoryStorage<T>>(json);
-                this.storage = dict;
+                this.storage = JsonUtility.FromJson<RepositoryStorage<T>>(json);
             }
             catch (Exception ex)
             {

@@ -30,8 +30,7 @@ namespace Content.Resource
         public void Load(System.Action<T> callback)
         {
             Utility.DebugLog.LogFormat("\t Content.Resource.LoadAsync( {0} from {1})", resource.BundleName, resource.Remote);
-            T obj =  MonoResourceLoader.LoadSync<T>(resource);
-            callback(obj);
+            callback(MonoResourceLoader.LoadSync<T>(resource));
         }
     }
 }

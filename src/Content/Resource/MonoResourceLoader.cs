@@ -25,12 +25,11 @@ namespace Content.Resource
             // StreamingAssets on the calling frame.
             if (resource.Remote.Contains("://"))
             {
-                AbstractMonoSingleton<MonoResourceLoader>.Instance.StartCoroutine(LoadResource(resource, callback));
+                Instance.StartCoroutine(LoadResource(resource, callback));
             }
             else
             {
-                T resultObject = LoadSync<T>(resource) as T;
-                callback(resultObject);
+                callback(LoadSync<T>(resource));
             }
         }
 
@@ -161,8 +160,7 @@ namespace Content.Resource
             {
                 bundle = loadedBundles[resource.Remote].Bundle;
             }
-            var result = bundle.LoadAsset<T>(resource.ResourceName);
-            return result;
+            return bundle.LoadAsset<T>(resource.ResourceName);
         }
     }
 }

@@ -26,7 +26,6 @@ namespace Geometry.MeshGeometry
 		{
 			if (!(obj is Edge)) return false;
 			var edge = (Edge) obj;
-			if ((object) edge == null) return false;
 			return (a == edge.a && b == edge.b) || (a == edge.b && b == edge.a);
 		}
 

@@ -45,7 +45,7 @@ namespace Geometry.MeshGeometry
             }
 
             var count = tess.ElementCount;
-            var tris = new int[(count) * 3];
+            var tris = new int[count * 3];
             for (var i = 0; i < count; i++)
             {
                 tris[i * 3] = tess.Elements[i * 3];

@@ -12,10 +12,9 @@ namespace Utils.Extensions
             if (gridTransform != null && grid != null)
             {
                 var numYCell = 1.2f;
-                int ConstraintCount = grid.constraintCount;
                 // Square cells sized so that columns×1.2 cells fit the width: 600 wide with 3
                 // columns gives 166.7.
-                var x = gridTransform.rect.width / (ConstraintCount * numYCell);
+                var x = gridTransform.rect.width / (grid.constraintCount * numYCell);
                 grid.cellSize = Vector2.one * x;
             }
         }

@@ -33,8 +33,7 @@ namespace Geometry.MeshGeometry.Serialization
             Vertices = mesh.vertices;
             var tris = new List<int>();
             subMeshes = new int[mesh.subMeshCount];
-            int i;
-            for (i = 0; i < subMeshes.Length; i++)
+            for (var i = 0; i < subMeshes.Length; i++)
             {
                 var smTris = new List<int>(mesh.GetTriangles(i));
                 // This is a count of indices, not triangles, and it is used as the slice length

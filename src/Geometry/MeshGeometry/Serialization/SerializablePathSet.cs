@@ -45,7 +45,7 @@ namespace Geometry.MeshGeometry.Serialization
             return paths[id].Vertices;
         }
 
-        public List<Vector2[]> GetPaths(List<Int32> ids)
+        public List<Vector2[]> GetPaths(List<int> ids)
         {
             return paths.Where(path => ids.Contains(path.ID)).Select(path => path.Vertices).ToList();
         }

@@ -27,8 +27,7 @@ namespace UI.MainMenu.GridBuilder
 
         private void Awake()
         {
-            GameObject selfGO = gameObject;
-            selfGO.UpdateGridScaleSize();
+            gameObject.UpdateGridScaleSize();
             
             // Build must run before AddDailyPicture, which reads todayPictureBuilt.
             Build();
