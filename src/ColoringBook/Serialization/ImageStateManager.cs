@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Content;
 using Content.MonoTextureLoader;
+using Game;
 using UnityEngine;
 using Utility;
 
@@ -221,9 +222,9 @@ namespace ColoringBook.Serialization
         {
             var bytes = System.IO.File.ReadAllBytes(GetPreviewPath(page));
             
-            // The 512x512 size is a placeholder; LoadImage resizes the texture to the stored
+            // The preview size is a placeholder; LoadImage resizes the texture to the stored
             // image.
-            var tex = new Texture2D(512, 512);
+            var tex = new Texture2D(PreviewGenerator.PREVIEW_SIZE, PreviewGenerator.PREVIEW_SIZE);
             tex.LoadImage(bytes);
 
             return tex;
